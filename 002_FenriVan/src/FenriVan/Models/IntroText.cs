@@ -1,0 +1,11 @@
+namespace FenriVan.Models
+{
+  public class IntroText
+	{
+	  public string Id { get; set; }
+
+	  public string Text { get; set; }
+
+  }
+
+}

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace FenriVan.Models
+{
+
+	public class Phrases
+	{
+		public void BeispielSatz(string satz, bool ssml)
+		{
+			string input = $"<speak version='1.0' xmlns='http://www.w3.org/2001/10/synthesis' xml:lang='de-DE'> " +
+				$"{satz}</prosody> </speak> ";
+
+			try
+			{
+
+			}
+			catch (NullReferenceException)
+			{
+
+			}
+		}
+
+
+
+		public string SemantSatz(string pattern, bool ssml)
+		{
+			string input = null;
+			string satz = null;
+			string sentence = null;
+			sentence = SemanticMap(pattern, " ");
+			input = sentence;
+			satz = satz + sentence + "</prosody> </speak> ";
+
+			if (ssml)
+			{ return satz; }
+			else
+			{
+				return input;
+			}
+		}
+
+		private string SemanticMap(string pattern, string separator)
+		{
+			Dictionary<string, string> myDict = new Dictionary<string, string>
+			{
+				 { "[[Human]]", "Ein menschliches Wesen" },
+				{ "[[Anything]]", "irgend etwas" },
+
+				{ "[[Animate]]", "ein Lebewesen" },
+				{ "[[Document]]", "ein Dokument" },
+				{ "[[Beverage]]", "eine Flüssigkeit" },
+				{ "[[Institution]]", "eine Institution" },
+				{ "[[PhysicalObject]]", "ein Objekt" },
+				{ "[[Plant]]", "eine Pflanze" }
+			};
+
+			string satz = null;
+			string val = null;
+			string output = null;
+			string[] results;
+			bool verb = true;
+
+			try
+			{
+				results = pattern.Split(new string[0], StringSplitOptions.RemoveEmptyEntries);
+
+				foreach (string s in results)
+				{
+					string delimiter = s.Trim(new char[] { '{', '}' }).Substring(0, 2);
+
+					char firstChar = delimiter[0];
+					Match match = Regex.Match(delimiter, "[a-z]");
+
+					if (match.Success)
+					{
+						if (verb)
+						{
+							delimiter = "verb";
+							verb = false;
+						}
+					}
+
+					switch (delimiter)
+					{
+						case "verb":
+							// lookup of verbs
+
+							string verbOutput = VerbKonjug(s);
+							satz = satz + verbOutput;
+							break;
+
+						case "[[":
+							// look up of semantic match
+
+							if (myDict.TryGetValue(s, out val))
+							{
+								satz = satz + val;
+							}
+							else
+							{
+								satz = satz ?? "";
+							}
+							break;
+
+						default:
+
+							// just adding static wordings
+							satz = satz + s;
+							break;
+					}
+
+					satz += " ";
+					output = satz;
+				}
+				return output;
+			}
+
+			catch (Exception ex)
+			{
+				return ($"Keine gültige semantische Repräsentation! " + ex);
+			}
+		}
+
+		private string VerbKonjug(string infinitiv)
+		{
+			Dictionary<string, string> irreg = new Dictionary<string, string>();
+
+			irreg.Add("lesen", "liest");
+			irreg.Add("werden", "wird");
+			irreg.Add("sein", "ist");
+			irreg.Add("haben", "hat");
+			irreg.Add("sterben", "stirbt");
+			irreg.Add("absterben", "stirbt ab");
+
+			int length = infinitiv.Length;
+			string output = null;
+			string val = null;
+			string ending = infinitiv.Substring(length - 2);
+			string ending2 = infinitiv.Substring(length - 3);
+
+			if (irreg.TryGetValue(infinitiv, out val))
+			{
+				output = val;
+			}
+
+			else if (ending2 == "ten")
+			{
+				output = infinitiv.Replace("ten", "tet");
+			}
+			else if (ending2 == "nen")
+			{
+				output = infinitiv.Replace("nen", "net");
+			}
+			else if (ending2 == "ern")
+			{
+				output = infinitiv.Replace("ern", "ert");
+			}
+
+			else if (ending == "en")
+			{
+				output = infinitiv.Replace("en", "t");
+			}
+
+			else if (ending == "ln")
+			{
+				output = infinitiv.Replace("ln", "lt");
+			}
+
+			else
+			{
+				output = "(Wort unbekannt)";
+			}
+
+
+			return output;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using Prism.Navigation;
+
+namespace FenriVan.ViewModels
+{
+    public interface IInitialize
+    {
+        void OnInitialized(INavigationParameters parameters);
+    }
+}

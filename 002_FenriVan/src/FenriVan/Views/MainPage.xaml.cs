@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace FenriVan.Views
+{
+    public partial class MainPage : ContentPage
+    {
+        public MainPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

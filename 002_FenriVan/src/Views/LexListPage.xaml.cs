@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace FenriVan.Views
+{
+    public partial class LexListPage : ContentPage
+    {
+        public LexListPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
