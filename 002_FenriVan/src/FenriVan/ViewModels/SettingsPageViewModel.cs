@@ -93,6 +93,7 @@ namespace FenriVan.ViewModels
             _visIntro = Settings.VisIntro;
             _itemAudio = Settings.ItemAudio;
             FindResources();
+            AndroidInfo = ShowAppInfo();
         }
 
         string ShowAppInfo()

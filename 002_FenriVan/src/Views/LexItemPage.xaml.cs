@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace FenriVan.Views
+{
+    public partial class LexItemPage : ContentPage
+    {
+        public LexItemPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
