@@ -45,7 +45,7 @@ namespace Xamarin.Essentials
         public static bool operator !=(DevicePlatform left, DevicePlatform right) => !left.Equals(right);
     }
 
-    public readonly struct DeviceIdiom : IEquatable<DeviceIdiom>
+    public readonly struct DeviceIdiom
     {
         readonly string name;
 
@@ -53,17 +53,7 @@ namespace Xamarin.Essentials
 
         public static DeviceIdiom Desktop { get; } = new DeviceIdiom("Desktop");
 
-        public bool Equals(DeviceIdiom other) => string.Equals(name, other.name, StringComparison.OrdinalIgnoreCase);
-
-        public override bool Equals(object obj) => obj is DeviceIdiom i && Equals(i);
-
-        public override int GetHashCode() => name == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(name);
-
         public override string ToString() => name ?? string.Empty;
-
-        public static bool operator ==(DeviceIdiom left, DeviceIdiom right) => left.Equals(right);
-
-        public static bool operator !=(DeviceIdiom left, DeviceIdiom right) => !left.Equals(right);
     }
 
     public static class AppInfo
