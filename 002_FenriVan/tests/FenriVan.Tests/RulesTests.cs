@@ -47,6 +47,7 @@ namespace FenriVan.Tests
             Assert.Equal("Ein menschliches Wesen liest ein Dokument ", phrases.SemantSatz("[[Human]] lesen [[Document]]", false));
             Assert.Equal("ein Lebewesen trinkt eine Flüssigkeit ", phrases.SemantSatz("[[Animate]] trinken [[Beverage]]", false));
             Assert.Equal("eine Institution arbeitet ", phrases.SemantSatz("[[Institution]] arbeiten", false));
+            Assert.Equal("Ein menschliches Wesen schenkt Ein menschliches Wesen irgend etwas ", phrases.SemantSatz("[[Human]] schenken [[Human]] [[Anything]]", false));
         }
     }
 }

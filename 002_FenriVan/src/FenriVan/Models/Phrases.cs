@@ -147,25 +147,25 @@ namespace FenriVan.Models
 
 			else if (ending2 == "ten")
 			{
-				output = infinitiv.Replace("ten", "tet");
+				output = infinitiv.Substring(0, length - 3) + "tet";
 			}
 			else if (ending2 == "nen")
 			{
-				output = infinitiv.Replace("nen", "net");
+				output = infinitiv.Substring(0, length - 3) + "net";
 			}
 			else if (ending2 == "ern")
 			{
-				output = infinitiv.Replace("ern", "ert");
+				output = infinitiv.Substring(0, length - 3) + "ert";
 			}
 
 			else if (ending == "en")
 			{
-				output = infinitiv.Replace("en", "t");
+				output = infinitiv.Substring(0, length - 2) + "t";
 			}
 
 			else if (ending == "ln")
 			{
-				output = infinitiv.Replace("ln", "lt");
+				output = infinitiv.Substring(0, length - 2) + "lt";
 			}
 
 			else
