@@ -85,6 +85,8 @@ namespace FenriVan.Tests
             var output = Run("3", "2", "16", "back", "10", "4 Bahnhof", "1.1", "1");
 
             Assert.Contains("\n[TTS de]  verstehen Bahnhof \n", output);
+            // Grundform beginnt nicht mit dem Head: so vorgelesen, wie sie steht
+            Assert.Contains("\n[TTS de] die Daumen drücken \n", Run("4 Daumen", "1.1", "1"));
         }
 
         [Fact]
@@ -100,6 +102,7 @@ namespace FenriVan.Tests
         {
             Assert.Contains("\n[Browser] https://de.m.wiktionary.org/wiki/Buch\n", Run("4 Buch", "1.1", "5"));
             Assert.Contains("/wiki/%20verstehen%20Bahnhof\n", Run("4 Bahnhof", "1.1", "5"));
+            Assert.Contains("/wiki/die%20Daumen%20dr%C3%BCcken\n", Run("4 Daumen", "1.1", "5"));
         }
 
         [Fact]

@@ -26,6 +26,12 @@ namespace FenriVan.Tests
             Assert.Equal(new[] { 5, 6 }, used.PhraseList);
             Assert.False(used.Repetition(0, 7));
             Assert.True(used.Repetition(6, 7));
+
+            // 40 Sätze: nach 38 gezeigten fallen die ersten heraus
+            var viele = new UsedPhrases();
+            for (var id = 0; id < 40; id++)
+                viele.Repetition(id, 40);
+            Assert.False(viele.Repetition(0, 40));
         }
 
         [Theory]
@@ -47,6 +53,8 @@ namespace FenriVan.Tests
             Assert.Equal("Ein menschliches Wesen liest ein Dokument ", phrases.SemantSatz("[[Human]] lesen [[Document]]", false));
             Assert.Equal("ein Lebewesen trinkt eine Flüssigkeit ", phrases.SemantSatz("[[Animate]] trinken [[Beverage]]", false));
             Assert.Equal("eine Institution arbeitet ", phrases.SemantSatz("[[Institution]] arbeiten", false));
+            Assert.Equal("eine Institution arbeitet ", phrases.SemantSatz("{[[Institution]]} arbeiten", false));
+            Assert.Equal("<speak version='1.0' xmlns='http://www.w3.org/2001/10/synthesis' xml:lang='de-DE'> <prosody rate='medium'>eine Institution arbeitet </prosody> </speak> ", phrases.SemantSatz("[[Institution]] arbeiten", true));
             Assert.Equal("Ein menschliches Wesen schenkt Ein menschliches Wesen irgend etwas ", phrases.SemantSatz("[[Human]] schenken [[Human]] [[Anything]]", false));
         }
     }

@@ -22,7 +22,7 @@ namespace FenriVan.Helpers
             int steps;
             if (satzcount > 35)
             {
-                steps = 50;
+                steps = Math.Min(50, satzcount - 2);
 
             }
             else

@@ -10,7 +10,7 @@ namespace FenriVan.Models
 		public void BeispielSatz(string satz, bool ssml)
 		{
 			string input = $"<speak version='1.0' xmlns='http://www.w3.org/2001/10/synthesis' xml:lang='de-DE'> " +
-				$"{satz}</prosody> </speak> ";
+				$"<prosody rate='medium'>{satz}</prosody> </speak> ";
 
 			try
 			{
@@ -27,7 +27,7 @@ namespace FenriVan.Models
 		public string SemantSatz(string pattern, bool ssml)
 		{
 			string input = null;
-			string satz = null;
+			string satz = "<speak version='1.0' xmlns='http://www.w3.org/2001/10/synthesis' xml:lang='de-DE'> <prosody rate='medium'>";
 			string sentence = null;
 			sentence = SemanticMap(pattern, " ");
 			input = sentence;
@@ -94,7 +94,7 @@ namespace FenriVan.Models
 						case "[[":
 							// look up of semantic match
 
-							if (myDict.TryGetValue(s, out val))
+							if (myDict.TryGetValue(s.Trim(new char[] { '{', '}' }), out val))
 							{
 								satz = satz + val;
 							}

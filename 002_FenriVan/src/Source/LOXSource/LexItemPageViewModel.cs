@@ -181,7 +181,7 @@ namespace FenriVan.ViewModels
              * "bang/Sb machen" und das Head "machen".
              */
 
-            string res = null;
+            string res = LexItem.Canform;
             if(LexItem.Entryform.Contains("Mehrwort"))
             {
                 if (LexItem.Head != String.Empty)
@@ -226,7 +226,7 @@ namespace FenriVan.ViewModels
         {
             // Einfach Canform + Head einsetzen
 
-            string wikwort = null;
+            string wikwort = LexItem.Canform;
 
             if (LexItem.Entryform.Contains("Mehrwort"))
             {
