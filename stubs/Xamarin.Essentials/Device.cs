@@ -65,8 +65,6 @@ namespace Xamarin.Essentials
         public static string PackageName => Entry.GetName().Name;
 
         public static string VersionString => Entry.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? Entry.GetName().Version.ToString();
-
-        public static string BuildString => Entry.GetName().Version.Build.ToString();
     }
 
     public class Locale

@@ -10,8 +10,7 @@ namespace FenriVan.Helpers
 	{
 		public static string GetVersionInfo()
 		{
-			var xxx = typeof(PCLversion).AssemblyQualifiedName.Split().GetValue(2);
-			string vinfo = xxx.ToString().TrimEnd(',');
+			string vinfo = typeof(PCLversion).AssemblyQualifiedName.Split()[2].TrimEnd(',');
 			return vinfo;
 		}
 
@@ -40,7 +39,6 @@ namespace FenriVan.Helpers
 			var platform = DeviceInfo.Platform.ToString();
 			var ver = DeviceInfo.VersionString;
 			var id = DeviceInfo.Idiom.ToString();
-			var version = GetVersionInfo().Substring(8);
 			var guid1 = GetOrCreateGuid().Substring(0, 14);
 
 			string info = man.Replace(" ", "") + " | " + platform.Replace(" ", "") + " | " + ver + " | " + id;

@@ -25,19 +25,11 @@ namespace FenriVan.Helpers
 		};
 		public static string GetSatz(string osatz)
 		{
-			string ersetzung = null;
 			string satz=null;
 
-			List<string> myList = new List<string>(osatz.Split());
- 
-			foreach (string to in myList)
+			foreach (string to in osatz.Split())
 			{
-				string val = null;
-
-				val = Get(to) ?? to;
-				
-				ersetzung = val;
-				satz = satz + ersetzung + " ";
+				satz = satz + (Get(to) ?? to) + " ";
 			}
 
 			return satz;

@@ -26,18 +26,15 @@ namespace FenriVan.Models
 
 		public string SemantSatz(string pattern, bool ssml)
 		{
-			string input = null;
 			string satz = "<speak version='1.0' xmlns='http://www.w3.org/2001/10/synthesis' xml:lang='de-DE'> <prosody rate='medium'>";
-			string sentence = null;
-			sentence = SemanticMap(pattern, " ");
-			input = sentence;
+			string sentence = SemanticMap(pattern, " ");
 			satz = satz + sentence + "</prosody> </speak> ";
 
 			if (ssml)
 			{ return satz; }
 			else
 			{
-				return input;
+				return sentence;
 			}
 		}
 
@@ -58,7 +55,6 @@ namespace FenriVan.Models
 
 			string satz = null;
 			string val = null;
-			string output = null;
 			string[] results;
 			bool verb = true;
 
@@ -70,7 +66,6 @@ namespace FenriVan.Models
 				{
 					string delimiter = s.Trim(new char[] { '{', '}' }).Substring(0, 2);
 
-					char firstChar = delimiter[0];
 					Match match = Regex.Match(delimiter, "[a-z]");
 
 					if (match.Success)
@@ -112,9 +107,8 @@ namespace FenriVan.Models
 					}
 
 					satz += " ";
-					output = satz;
 				}
-				return output;
+				return satz;
 			}
 
 			catch (Exception ex)

@@ -6,7 +6,6 @@ using FenriVan.Models;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 using FenriVan.Data;
-using FenriVan.Helpers;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
@@ -22,9 +21,6 @@ namespace FenriVan.Services
         public LexRestService()
         {
 
-            
-            var ver = PCLversion.GetVersionInfo().Substring(12);
-            
             // Android sieht säbsch aus,  mit <8 und <7.1 Fallunterscheidungen...
             if (DeviceInfo.Platform == DevicePlatform.Android & DeviceInfo.Version.Major < 8)
             {
@@ -89,10 +85,6 @@ namespace FenriVan.Services
             {
                 var content = await response.Content.ReadAsStringAsync();
                 Items = JsonConvert.DeserializeObject<List<LexItem>>(content);
-            }
-            else
-            {
-                var stsc = response.StatusCode.ToString();
             }
 
             return Items;

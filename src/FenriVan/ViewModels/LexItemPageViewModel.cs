@@ -259,7 +259,7 @@ namespace FenriVan.ViewModels
 
         private void ShowBeispiel()
         {
-            string satz = LexItem.Description ?? "Beispiel fehlt."; ;
+            string satz = LexItem.Description ?? "Beispiel fehlt.";
 
             SpeakTextAsync(satz);
         }

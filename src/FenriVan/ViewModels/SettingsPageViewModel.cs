@@ -100,9 +100,6 @@ namespace FenriVan.ViewModels
         {
             var platform = DeviceInfo.Platform;
             var appName = AppInfo.Name;
-            var packageName = AppInfo.PackageName;
-            var version = AppInfo.VersionString;
-            var build = AppInfo.BuildString;
             return platform.ToString() + " | " + appName + " | " + PCLversion.GetVersionInfo();
         }
 
