@@ -40,7 +40,7 @@ namespace FenriVan.Models
 
 		private string SemanticMap(string pattern, string separator)
 		{
-			Dictionary<string, string> myDict = new Dictionary<string, string>
+			Dictionary<string, string> semtypes = new Dictionary<string, string>
 			{
 				 { "[[Human]]", "Ein menschliches Wesen" },
 				{ "[[Anything]]", "irgend etwas" },
@@ -89,7 +89,7 @@ namespace FenriVan.Models
 						case "[[":
 							// look up of semantic match
 
-							if (myDict.TryGetValue(s.Trim(new char[] { '{', '}' }), out val))
+							if (semtypes.TryGetValue(s.Trim(new char[] { '{', '}' }), out val))
 							{
 								satz = satz + val;
 							}

@@ -90,7 +90,7 @@ namespace FenriVan.ViewModels
             set { SetProperty(ref _svgOpacB, value); }
         }
 
-        public DelegateCommand<string> Tap2Command { get; private set; }
+        public DelegateCommand<string> TapSpeakCommand { get; private set; }
 
         public DelegateCommand DefinitionSpCommand { get; set; }
         public DelegateCommand BeispielSpCommand { get; set; }
@@ -111,7 +111,7 @@ namespace FenriVan.ViewModels
             SemantikSpCommand = new DelegateCommand(ShowSemantik);
             WiktionaryCommand = new DelegateCommand(NavToWiktionary);
 
-            Tap2Command = new DelegateCommand<string>(SpeakText);
+            TapSpeakCommand = new DelegateCommand<string>(SpeakText);
 
             // Auswahlstring für die Anzeige holen
             featanzeige = Settings.FeatAnzeige;
