@@ -189,14 +189,11 @@ namespace FenriVan.ViewModels
                     string zuloeschen = LexItem.Head;
                     if(LexItem.Canform.StartsWith(LexItem.Head))
                     {
-                        res = LexItem.Canform;
                         res = res.Replace(zuloeschen, "");
                         res = res + " " + zuloeschen;
                     }
                 }
             }
-            else
-                res = LexItem.Canform;
 
             return res;
         } // SpeakCanform
@@ -235,14 +232,11 @@ namespace FenriVan.ViewModels
                     string zuloeschen = LexItem.Head;
                     if (LexItem.Canform.StartsWith(LexItem.Head))
                     {
-                        wikwort = LexItem.Canform;
                         wikwort = wikwort.Replace(zuloeschen, "");
                         wikwort = wikwort + " " + zuloeschen;
                     }
                 }
             }
-            else
-                wikwort = LexItem.Canform;
 
 
 
